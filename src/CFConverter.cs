@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using System.Data;
 using System.Text;
+using Claunia.PropertyList;
 
 namespace Com.Apple.CoreFoundation
 {
@@ -41,6 +42,20 @@ namespace Com.Apple.CoreFoundation
 			return mngdPlist;
 		}
 
+		/// <summary>
+		/// Converts plist data to a managed property list
+		/// </summary>
+		/// <param name="inBytes">Plist data as an array of bytes</param>
+		/// <returns>Chosen .NET managed property list type and data, or null where it can't be parsed</returns>
+		public static Object ManagedPropertyListFromXMLData( byte[] inBytes ) {
+			try {
+				return PropertyListParser.Parse( inBytes ).ToObject();
+			} catch ( Exception e ) {
+				CoreFoundationSettings.Log?.Error( e, "Could not convert plist data" );
+				return null;
+			}
+		}
+
 
 		/// <summary>
 		/// Converts an object from one of the managed property list types to a data stream
@@ -69,6 +84,15 @@ namespace Com.Apple.CoreFoundation
 			return data;
 		
         }
+
+		/// <summary>
+		/// Converts an object from one of the managed property list types to plist xml data.
+		/// </summary>
+		/// <param name="plist">Managed property list object</param>
+		/// <returns>Plist xml data as UTF-8 bytes with no byte-order mark</returns>
+		public static byte[] XMLDataFromManagedPropertyList( Object plist ) {
+			return new UTF8Encoding().GetBytes( NSObject.Wrap( plist ).ToXmlPropertyList() );
+		}
 
 	}
 }
