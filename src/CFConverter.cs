@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using System.Data;
 using System.Text;
+using System.Text.RegularExpressions;
 using Claunia.PropertyList;
 
 namespace Com.Apple.CoreFoundation
@@ -28,8 +29,9 @@ namespace Com.Apple.CoreFoundation
 			if ( inString != null ) 
 			{
 				enc = new UTF8Encoding();
-				// The string is encoded as UTF-8, whatever encoding its XML declaration names.
-				inBytes = enc.GetBytes( inString );
+				// The string is encoded with the encoding that its XML declaration names, else as UTF-8.
+				Match decl = Regex.Match( inString, "^<\\?xml[^>]*encoding\\s*=\\s*[\"']([^\"']+)" );
+				inBytes = decl.Success ? Encoding.GetEncoding( decl.Groups[1].Value ).GetBytes( inString ) : enc.GetBytes( inString );
 				
 				// Call the managed def
 				mngdPlist = CFConverter.ManagedPropertyListFromXMLData( inBytes );

@@ -8,9 +8,11 @@ namespace Com.Apple.CoreFoundation
 {
 	public class CFConverterTests
 	{
-		[Fact]
-		public void ReadsEachKindOfValue() {
-			var plist = (Dictionary<string, object>)CFConverter.ManagedPropertyListFromXMLData( "<?xml version=\"1.0\" encoding=\"UTF-8\"?><plist><dict><key>s</key><string>Café</string><key>i</key><integer>7</integer><key>r</key><real>1.5</real><key>t</key><true/><key>d</key><data>AQI=</data><key>a</key><array><string>x</string></array></dict></plist>" );
+		[Theory]
+		[InlineData( "UTF-8" )]
+		[InlineData( "utf-16" )]
+		public void ReadsEachKindOfValue( string encoding ) {
+			var plist = (Dictionary<string, object>)CFConverter.ManagedPropertyListFromXMLData( "<?xml version=\"1.0\" encoding=\"" + encoding + "\"?><plist><dict><key>s</key><string>Café</string><key>i</key><integer>7</integer><key>r</key><real>1.5</real><key>t</key><true/><key>d</key><data>AQI=</data><key>a</key><array><string>x</string></array></dict></plist>" );
 			Assert.Equal( "Café", plist["s"] );
 			Assert.Equal( 7, plist["i"] );
 			Assert.Equal( 1.5, plist["r"] );
