@@ -14,7 +14,7 @@ namespace Com.Apple.CoreFoundation
 			}
 			set
 			{
-				mLogger = (Logger)value;
+				mLogger = value;
 			}
 		}
 		#endregion
