@@ -80,10 +80,8 @@ namespace Com.Apple.CoreFoundation
 			strBytes = CFConverter.XMLDataFromManagedPropertyList( plist );
 				
 			// Convert the array of bytes to a string
-			string data = enc.GetString( strBytes );
-					
 			// The returned string may still carry the XML declaration from the byte output.
-			return data;
+			return enc.GetString( strBytes );
 		
         }
 
